@@ -255,9 +255,7 @@ namespace PlatformHandlers
                 if (value != this._isEnabled)
                 {
                     this._isEnabled = value;
-                    // The notification carries the name "IsSelected", not "IsActive", so bindings
-                    // to IsActive do not get notified by it.
-                    OnPropertyChanged("IsSelected");
+                    OnPropertyChanged("IsActive");
                 }
             }
         }
