@@ -129,9 +129,11 @@ namespace PlatformHandlers
             switch (selectedbitness)
             {
                 case "32bit":
+                    baseKey.Dispose();
                     baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
                     break;
                 case "64bit":
+                    baseKey.Dispose();
                     baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
                     break;
             }
@@ -147,6 +149,11 @@ namespace PlatformHandlers
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                regkey?.Dispose();
+                baseKey.Dispose();
             }
             return returnVal;
         }
@@ -217,6 +224,7 @@ namespace PlatformHandlers
             // The process is started without waiting, so the wizard's outcome is not returned to
             // the caller.
             proc.Start();
+            proc.Dispose();
         }
 
     }
@@ -435,7 +443,7 @@ namespace PlatformHandlers
             // Appending the settings file path makes it the last argument checkSearchDirs reads;
             // the caller must already have put the base folder just before it, otherwise the last
             // relative folder is taken as the base.
-            searchDirs.Add(this.iniFileSearchDirs);
+            searchDirs = new List<string>(searchDirs) { this.iniFileSearchDirs };
             LaunchTestStandApplicationInNewDomain.LaunchProtected(new LaunchTestStandApplicationInNewDomain.MainEntryPointDelegateWithArgs(PlatformHandlers.TestStandVersionManager.checkSearchDirs),
            searchDirs.ToArray(), "TestStand App", new LaunchTestStandApplicationInNewDomain.DisplayErrorMessageDelegate(this.DisplayErrorMessage), false);
         }

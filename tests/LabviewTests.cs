@@ -44,6 +44,7 @@ namespace PlatformHandlers.Tests
             string install = CopyStandIn();
             string scripting = install + @"\ProjectTemplates\Source\RFIC\Test Automation\scripting\";
             string record = Path.Combine(install, "arguments.txt");
+            File.Delete(record);
             ProjectCreationWizardIF wizard = new ProjectCreationWizardIF();
             wizard.LabviewExePath = Path.Combine(install, "labview");
             wizard.StartProjectCreationWizard();

@@ -56,6 +56,19 @@ namespace PlatformHandlers.Tests
             Assert.Equal(new[] { "2021", "2022" }, items.Select(item => item.TsVersion));
             Assert.Equal(new[] { false, true }, items.Select(item => item.IsActive));
             Assert.False(File.Exists(settings));
+
+            string changed = "";
+            items[0].PropertyChanged += (sender, e) => changed = e.PropertyName;
+            items[0].IsActive = true;
+            Assert.Equal("IsActive", changed);
+        }
+
+        [Fact]
+        public void CheckingSearchDirectoriesLeavesTheCallersListAsItWas()
+        {
+            List<string> searchDirs = new List<string> { "nirfsg", this.settingsFolder };
+            new TestStandVersionManager(this.settingsFolder).CheckSearchDirectories(searchDirs);
+            Assert.Equal(new[] { "nirfsg", this.settingsFolder }, searchDirs);
         }
 
         [Fact]
