@@ -232,7 +232,7 @@ namespace PlatformHandlers
     public class TestStandVersionItem
     {
         private string _tsVersion = "";
-        private bool _isEnabled = false;
+        private bool _isActive = false;
 
         public event PropertyChangedEventHandler PropertyChanged;
         protected void OnPropertyChanged(string propertyName)
@@ -257,12 +257,12 @@ namespace PlatformHandlers
         }
         public bool IsActive
         {
-            get { return this._isEnabled; }
+            get { return this._isActive; }
             set
             {
-                if (value != this._isEnabled)
+                if (value != this._isActive)
                 {
-                    this._isEnabled = value;
+                    this._isActive = value;
                     OnPropertyChanged("IsActive");
                 }
             }
@@ -356,18 +356,18 @@ namespace PlatformHandlers
             // The year string is "20" plus the major version, so major version 21 gives "2021";
             // this assumes a two-digit major version.
             string activeVersion = "20" + TsEngine.MajorVersion.ToString();
-            string[] activeVersions = new string[SupportedTestStandVersions.Length];
+            string[] versionSupport = new string[SupportedTestStandVersions.Length];
             string[] activeStates = new string[SupportedTestStandVersions.Length];
             bool is64bit = TsEngine.Is64Bit;
             LicenseTypes lic = TsEngine.LicenseType;
             IniFile iniFile = new IniFile(args[0]);
             int index = 0;
-            foreach (string supportedVersions in SupportedTestStandVersions)
+            foreach (string supportedVersion in SupportedTestStandVersions)
             {
-                activeVersions[index] = supportedVersions;
+                versionSupport[index] = supportedVersion;
                 // Contains rather than Equals means any supported entry holding the active year as
                 // a substring is marked active.
-                if (supportedVersions.Contains(activeVersion))
+                if (supportedVersion.Contains(activeVersion))
                 {
                     
                     activeStates[index] = "true";
@@ -378,7 +378,7 @@ namespace PlatformHandlers
                 }
                 index++;
             }
-            iniFile.IniWriteValue("TestStand", "VersionSupport", String.Join(",", activeVersions));
+            iniFile.IniWriteValue("TestStand", "VersionSupport", String.Join(",", versionSupport));
             iniFile.IniWriteValue("TestStand", "ActiveVersionStates", String.Join(",", activeStates));
         }
         public void AddSearchDirectories(List<string> searchDirs)
@@ -481,8 +481,8 @@ namespace PlatformHandlers
                     // install locations instead; names other than nirfsg, nidcpower and rfmx keep
                     // the single missing path, which then fails the existence check and is
                     // skipped.
-                    string tmp = args[i].Split('\\').Last().ToLower();
-                    switch (tmp)
+                    string folderName = args[i].Split('\\').Last().ToLower();
+                    switch (folderName)
                     {
                         case "nirfsg":
                             {
