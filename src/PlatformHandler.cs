@@ -318,11 +318,9 @@ namespace PlatformHandlers
             TestStandVersionItem[] itemList;
             if (File.Exists(iniFilePath))
             {
-                string[] versionlist = new string[SupportedTestStandVersions.Length];
-                string[] activelist = new string[SupportedTestStandVersions.Length];
                 IniFile iniFile = new IniFile(iniFilePath);
-                versionlist = iniFile.IniReadValue("TestStand", "VersionSupport").Split(',');
-                activelist = iniFile.IniReadValue("TestStand", "ActiveVersionStates").Split(',');
+                string[] versionlist = iniFile.IniReadValue("TestStand", "VersionSupport").Split(',');
+                string[] activelist = iniFile.IniReadValue("TestStand", "ActiveVersionStates").Split(',');
                 // The array is sized by the split count, not the supported count; an empty version
                 // entry leaves a null slot, and activelist must have at least as many entries or
                 // indexing throws.
